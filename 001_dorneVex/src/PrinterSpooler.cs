@@ -811,7 +811,7 @@ namespace dorneVex
                         pi2[i] = (PORT_INFO_2)Marshal.PtrToStructure(tmpAddr, typeof(PORT_INFO_2));
 
                         //  Offset the pointer by the size of the port information.
-                        tmpAddr = (IntPtr)(tmpAddr.ToInt32() + Marshal.SizeOf(typeof(PORT_INFO_2)));
+                        tmpAddr += Marshal.SizeOf(typeof(PORT_INFO_2));
 
                         // 설명문 등등을 PrintPortInfo 기에 넘겨주자 
                         dPrintPortInfoList.Add(pi2[i].pPortName, new PrinterPortInfo(pi2[i].pMonitorName, pi2[i].pDescription, (int)pi2[i].fPortType));
