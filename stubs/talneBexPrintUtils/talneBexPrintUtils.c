@@ -22,7 +22,7 @@
  * isDownloadUrl(url)         true for an http or https URL.
  * freeMem(p)                 frees what the others returned.
  * The byte[] arguments arrive with no length and no terminating zero: only the characters that
- * can belong to them are read.
+ * can belong to them are read. File paths may use backslashes, as on Windows.
  */
 #include <ctype.h>
 #include <stdio.h>
@@ -127,9 +127,21 @@ static char *encryptText(const char *pPlain)
     return pB64;
 }
 
+/* Opens a file whose path may use Windows' backslashes. */
+static FILE *openFile(const char *pPath)
+{
+    char *pUnix = strdup(pPath);
+    for (char *p = pUnix; *p; p++)
+        if (*p == '\\')
+            *p = '/';
+    FILE *fp = fopen(pUnix, "rb");
+    free(pUnix);
+    return fp;
+}
+
 static char *readFile(const char *pPath)
 {
-    FILE *fp = fopen(pPath, "rb");
+    FILE *fp = openFile(pPath);
     if (!fp)
         return NULL;
     size_t nLen = 0, nCap = 4096, nRead;
@@ -208,7 +220,7 @@ int CheckFileEncHashByDataString(const char *strFile, const char *strEncHashStri
     char *pB64 = copyRun(strEncHashString ? strEncHashString : "", isBase64Char);
     char *pExpected = decryptText(pB64);
     free(pB64);
-    FILE *fp = pExpected ? fopen(strFile, "rb") : NULL;
+    FILE *fp = pExpected && strFile ? openFile(strFile) : NULL;
     if (fp == NULL)
     {
         free(pExpected);
