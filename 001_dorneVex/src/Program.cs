@@ -27,7 +27,7 @@ namespace dorneVex
             else
                 EncryptionDllMgr32.LoadMyDll();
 
-            CryptoIniMgr.SetDecryptionIniFile(Path.Combine(Application.StartupPath, INI_FILE_NAME));
+            CryptoIniMgr.SetDecryptionIniFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, INI_FILE_NAME));
 
             InstallForm installForm = new InstallForm();
             installForm.sInstallPath = Path.GetTempPath().TrimEnd(Path.DirectorySeparatorChar);
