@@ -39,7 +39,8 @@ namespace dorneVex.Tests
                 process.StandardInput.Close();
                 string sOutput = process.StandardOutput.ReadToEnd();
                 process.WaitForExit();
-                Assert.Equal(nExpectedExit, process.ExitCode);
+                if (nExpectedExit >= 0)
+                    Assert.Equal(nExpectedExit, process.ExitCode);
                 return sOutput;
             }
         }
