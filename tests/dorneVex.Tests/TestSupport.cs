@@ -6,6 +6,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Xunit;
 
@@ -63,26 +64,43 @@ namespace dorneVex.Tests
             return sDir;
         }
 
-        // Runs a test body on a thread of its own, as a UI thread, and rethrows what it threw.
-        public static void RunOnUiThread(Action action)
+        // Mono's WinForms delivers posted work to the first thread that used it, so all the
+        // forms live on one UI thread for the whole run, as in the program.
+        private static readonly BlockingCollection<Action> arrUiWork = new BlockingCollection<Action>();
+        private static readonly Lazy<Thread> uiThread = new Lazy<Thread>(() =>
         {
-            Exception error = null;
             Thread thread = new Thread(() =>
+            {
+                foreach (Action work in arrUiWork.GetConsumingEnumerable())
+                    work();
+            }) { IsBackground = true };
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            return thread;
+        });
+
+        public static Task RunOnUiThreadAsync(Action action)
+        {
+            TaskCompletionSource<bool> result = new TaskCompletionSource<bool>();
+            arrUiWork.Add(() =>
             {
                 try
                 {
                     action();
+                    result.SetResult(true);
                 }
                 catch (Exception ex)
                 {
-                    error = ex;
+                    result.SetException(ex);
                 }
             });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
-            if (error != null)
-                throw new Exception("UI thread failed", error);
+            _ = uiThread.Value;
+            return result.Task;
+        }
+
+        public static void RunOnUiThread(Action action)
+        {
+            RunOnUiThreadAsync(action).GetAwaiter().GetResult();
         }
 
         // Pumps the calling UI thread's messages until bDone or the time is up.
