@@ -62,26 +62,22 @@ namespace dorneVex
         // Registers a ProgId of the executable's own ("AcroRd32.pdf") that opens files with it.
         public static bool SetAssociationInfo(string sExePath, string sExt)
         {
+            string sExeName = GetFileName(sExePath);
+            int nDot = sExeName.LastIndexOf('.');
+            string sProgId = (nDot > 0 ? sExeName.Substring(0, nDot) : sExeName) + sExt;
             try
             {
-                string sExeName = GetFileName(sExePath);
-                int nDot = sExeName.LastIndexOf('.');
-                string sProgId = (nDot > 0 ? sExeName.Substring(0, nDot) : sExeName) + sExt;
                 using (RegistryKey commandKey = Registry.ClassesRoot.CreateSubKey(sProgId + "\\" + OPEN_COMMAND_KEY))
                 {
                     commandKey.SetValue("", string.Format("\"{0}\" \"%1\"", sExePath));
                 }
-                using (RegistryKey extKey = Registry.ClassesRoot.CreateSubKey(sExt))
-                {
-                    extKey.SetValue("", sProgId);
-                }
-                return true;
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
                 return false;
             }
+            return SetAssociation(sProgId, sExt, sExePath);
         }
 
         private static string GetDefaultValue(string sKeyName)
