@@ -6,7 +6,7 @@
 #   Fax     ipp://127.0.0.1:631/printers/Fax-Remote, a port the sample settings don't list
 set -eu
 if ! lpstat -r >/dev/null 2>&1 || lpstat -r 2>&1 | grep -q "not running"; then
-  /usr/sbin/cupsd
+  /usr/sbin/cupsd || true
   for i in $(seq 50); do lpstat -r 2>/dev/null | grep -q "is running" && break; sleep 0.2; done
 fi
 lpadmin -p Office -E -v socket://127.0.0.1:9100 -D "Office printer" -L "Second floor"
