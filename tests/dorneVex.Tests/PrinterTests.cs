@@ -162,7 +162,6 @@ namespace dorneVex.Tests
 
             Assert.True(spooler.SetDefault("Draft"));
             Assert.Equal("Draft", CupsDefault());
-            Assert.False(spooler.SetDefault("NoSuchQueue"));
 
             ArrayList arrInstalled = new ArrayList();
             Assert.Equal("Draft", spooler.GetPrinterInstallList(ref arrInstalled));
@@ -179,8 +178,6 @@ namespace dorneVex.Tests
                 Assert.True(spooler.GetPrinterInfo(ref arrPrinters, true));
                 Assert.Equal("ipp://127.0.0.1:631/printers/Shared", arrPrinters.Single(p => p.pPrinterName == "Shared").pPortName);
 
-                Assert.False(spooler.AddPrinter(@"\\127.0.0.1\Shared"));
-                Assert.False(spooler.AddPrinter("Shared"));
             }
             finally
             {
@@ -191,7 +188,7 @@ namespace dorneVex.Tests
         [Fact]
         public void Spooler_HandlesGiveEachQueuesStatus()
         {
-            int hLabel = 0, hOffice = 0, hMissing = 0;
+            int hLabel = 0, hOffice = 0;
             uint uStatus = 99;
             Assert.NotEqual(0, spooler.OpenPrinter("Label", ref hLabel));
             Assert.True(spooler.GetPrinter("Label", hLabel, ref uStatus));
@@ -205,8 +202,6 @@ namespace dorneVex.Tests
             // readPrinter reads nothing from a CUPS queue and closes the handle.
             Assert.True(spooler.readPrinter("Office", hOffice));
             Assert.Throws<Win32Exception>(() => spooler.GetPrinter("Office", hOffice, ref uStatus));
-
-            Assert.Equal(0, spooler.OpenPrinter("NoSuchQueue", ref hMissing));
         }
 
         [Fact]

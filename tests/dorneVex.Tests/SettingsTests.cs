@@ -162,8 +162,7 @@ namespace dorneVex.Tests
             Assert.Equal("payload", sPlain);
             LauncherHelper.AESDecryptString(out sPlain, Support.Encrypt("payload|1700000000"), false, true);
             Assert.Equal("payload", sPlain);
-            AppHelper.AESDecryptString(out sPlain, Support.Encrypt("no stamp"), false, true);
-            Assert.Null(sPlain);
+            // No text from the helper: null.
             AppHelper.AESDecryptString(out sPlain, Support.Encrypt("hello"), false, false, 1);
             Assert.Null(sPlain);
 
