@@ -2,8 +2,10 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Http;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using Xunit;
 using AppHelper = dorneVex.Crypto.EncryptionHelper;
 
@@ -74,7 +76,7 @@ namespace dorneVex.Tests
         }
 
         [Fact]
-        public void PdfDownloads_SendTheAgentHeaderAndLogTheirSteps()
+        public async Task PdfDownloads_SendTheAgentHeaderAndLogTheirSteps()
         {
             Support.LoadHelpers();
             string sDir = Support.NewTempDir();
@@ -91,8 +93,8 @@ namespace dorneVex.Tests
             Assert.Matches(@"\d{4}-\d\d-\d\d \d\d:\d\d:\d\d\.\d{3} \[N\] \[FileDownloadPdf2\] Start webClient.OpenRead", sLog);
             Assert.Contains("[N] [FileDownloadPdf2] Exception System.Net.WebException", sLog);
 
-            Assert.Equal(arrPdf, HttpHelper.FileDownloadPdf5(server.sUrl + "doc.pdf").Result);
-            Assert.Throws<AggregateException>(() => HttpHelper.FileDownloadPdf5(server.sUrl + "missing.pdf").Result);
+            Assert.Equal(arrPdf, await HttpHelper.FileDownloadPdf5(server.sUrl + "doc.pdf"));
+            await Assert.ThrowsAsync<HttpRequestException>(() => HttpHelper.FileDownloadPdf5(server.sUrl + "missing.pdf"));
 
             // FileDownloadPdf1 and FileDownloadPdf3 keep their copy at "d:\temp.pdf", which is
             // "d:/temp.pdf" below the current folder here.
