@@ -75,11 +75,11 @@ static int fitsBuffer(size_t nNeeded, uint32_t cbBuf, uint32_t *pcbNeeded, uint3
     return 1;
 }
 
-/* The queues, leaving out lpoptions instances. */
+/* The queues, leaving out lpoptions instances, in a NULL-terminated list. */
 static int listQueues(cups_dest_t **ppDests, cups_dest_t ***pppQueues)
 {
     int nDests = cupsGetDests(ppDests), nQueues = 0;
-    *pppQueues = malloc(sizeof(cups_dest_t *) * (nDests + 1));
+    *pppQueues = calloc(nDests + 1, sizeof(cups_dest_t *));
     for (int i = 0; i < nDests; i++)
         if ((*ppDests)[i].instance == NULL)
             (*pppQueues)[nQueues++] = &(*ppDests)[i];
