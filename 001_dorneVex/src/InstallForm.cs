@@ -590,6 +590,7 @@ namespace dorneVex
                 // returns without starting the file.
                 if (!ProcessorMgr.IsAdobeCertificate(sInstallFileName))
                 {
+                    sErrorCode = errcode.NOT_INSTALL_ACROBAT;
                     return;
                 }
             }
@@ -808,6 +809,7 @@ namespace dorneVex
 
             IDC_BUTTON_INSTALL.Enabled = false;
             IDC_BUTTON_CLOSE.Enabled = false;
+            sErrorCode = errcode.NO_ERROR;
 
             // InstallStart has to run off the UI thread: its sleep loops wait for work that the UI
             // thread does through posted messages and Invoke, and would never end if they blocked
@@ -1168,6 +1170,7 @@ namespace dorneVex
                     {
                         IDC_STATIC_ACROBAT_INSTALL.Text = string.Format("1. {0}: ", sAcrobatDisplayName) + StrResource.InstallFormFailNotExistFile;
                         IDC_STATIC_ACROBAT_INSTALL.Update();
+                        sErrorCode = errcode.NOT_INSTALL_ACROBAT;
                     }
                     IDC_BUTTON_INSTALL.Enabled = true;
                     IDC_BUTTON_CLOSE.Enabled = true;
@@ -1183,6 +1186,7 @@ namespace dorneVex
                 {
                     IDC_STATIC_ACROBAT_INSTALL.Text = string.Format("{0}: ", sAcrobatDisplayName) + StrResource.InstallFormDownloadFail;
                     IDC_STATIC_ACROBAT_INSTALL.Update();
+                    sErrorCode = errcode.NOT_INSTALL_ACROBAT;
                 }
                 else
                 {

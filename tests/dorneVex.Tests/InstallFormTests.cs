@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -125,25 +126,37 @@ namespace dorneVex.Tests
             Support.RunOnUiThread(() =>
             {
                 InstallForm form = ShowForm();
-                Func<bool> bFailed = () => Text(form, "IDC_STATIC_ACROBAT_INSTALL") == "Adobe Acrobat Reader: Download failed"
-                    && Support.Find<Button>(form, "IDC_BUTTON_INSTALL").Enabled;
+                Action failedInstall = () =>
+                {
+                    Install(form, () => Text(form, "IDC_STATIC_ACROBAT_INSTALL") == "Adobe Acrobat Reader: Download failed"
+                        && Support.Find<Button>(form, "IDC_BUTTON_INSTALL").Enabled);
+                    // The code ends InstallStart's wait for the reader; the pause lets that thread see it.
+                    Assert.Equal("1001", form.sErrorCode);
+                    Assert.False(File.Exists(Path.Combine(sDir, "Reader_kr_install.exe")));
+                    Stopwatch watch = Stopwatch.StartNew();
+                    Support.PumpUntil(() => watch.ElapsedMilliseconds > 500);
+                };
 
                 // The settings hold the hash of another file.
                 SetSettings("x64|Reader_kr_install.exe," + installers.sPluginEntry.Split(',')[1]);
-                Install(form, bFailed);
-                Assert.False(File.Exists(Path.Combine(sDir, "Reader_kr_install.exe")));
+                failedInstall();
 
                 // The hash matches, but nobody signed the file.
                 server.dFiles["x64/Reader_kr_install.exe"] = File.ReadAllBytes(installers.sUnsigned);
                 SetSettings("x64|Reader_kr_install.exe," + Support.EncHash(installers.sUnsigned));
-                Install(form, bFailed);
-                Assert.False(File.Exists(Path.Combine(sDir, "Reader_kr_install.exe")));
+                failedInstall();
 
                 // Neither ran.
                 Assert.Null(form.CheckAcrobatInstall());
                 Assert.False(Directory.Exists(Path.Combine(sDir, "Program Files")));
+
+                // With the signed installer and its hash, the next attempt installs all three.
+                server.dFiles["x64/Reader_kr_install.exe"] = File.ReadAllBytes(installers.sReader);
+                SetSettings(installers.sReaderEntry);
+                Install(form, () => Text(form, "IDC_BUTTON_CLOSE") == "Close" && Support.Find<Button>(form, "IDC_BUTTON_CLOSE").Enabled);
+                Assert.Equal("talneTec PDF Plugin: Installation completed", Text(form, "IDC_STATIC_PLUGIN_INSTALL"));
                 Support.Find<Button>(form, "IDC_BUTTON_CLOSE").PerformClick();
-                Assert.True(form.bNotUsePdf);
+                Assert.False(form.bNotUsePdf);
             });
         }
 
