@@ -92,6 +92,12 @@ namespace dorneVex.Tests
             Support.PumpUntil(bDone, 120);
         }
 
+        // Waits until all three are in place and the cancel button reads "Close".
+        private static void InstallAll(Form form)
+        {
+            Install(form, () => Text(form, "IDC_BUTTON_CLOSE") == "Close" && Support.Find<Button>(form, "IDC_BUTTON_CLOSE").Enabled);
+        }
+
         [Fact]
         public void Install_SetsUpTheReaderTheAssociationAndThePlugin()
         {
@@ -102,7 +108,7 @@ namespace dorneVex.Tests
                 Assert.Equal("talneTec PDF Plugin: Not installed", Text(form, "IDC_STATIC_PLUGIN_INSTALL"));
                 Assert.Equal("(.pdf)", Text(form, "IDC_STATIC_FILETYPE"));
 
-                Install(form, () => Text(form, "IDC_BUTTON_CLOSE") == "Close" && Support.Find<Button>(form, "IDC_BUTTON_CLOSE").Enabled);
+                InstallAll(form);
                 Assert.Equal("Adobe Acrobat Reader: Installation completed", Text(form, "IDC_STATIC_ACROBAT_INSTALL"));
                 Assert.Equal("talneTec PDF Plugin: Installation completed", Text(form, "IDC_STATIC_PLUGIN_INSTALL"));
                 Support.PumpUntil(() => Text(form, "IDC_STATIC_DEFAULTAPP") == "AcroRd32.exe");
@@ -153,7 +159,7 @@ namespace dorneVex.Tests
                 // With the signed installer and its hash, the next attempt installs all three.
                 server.dFiles["x64/Reader_kr_install.exe"] = File.ReadAllBytes(installers.sReader);
                 SetSettings(installers.sReaderEntry);
-                Install(form, () => Text(form, "IDC_BUTTON_CLOSE") == "Close" && Support.Find<Button>(form, "IDC_BUTTON_CLOSE").Enabled);
+                InstallAll(form);
                 Assert.Equal("talneTec PDF Plugin: Installation completed", Text(form, "IDC_STATIC_PLUGIN_INSTALL"));
                 Support.Find<Button>(form, "IDC_BUTTON_CLOSE").PerformClick();
                 Assert.False(form.bNotUsePdf);
@@ -171,7 +177,7 @@ namespace dorneVex.Tests
                 Assert.Equal("talneTec PDF Plugin: Update needed", Text(form, "IDC_STATIC_PLUGIN_INSTALL"));
                 Assert.True(Support.Find<Button>(form, "IDC_BUTTON_INSTALL").Enabled);
 
-                Install(form, () => Text(form, "IDC_BUTTON_CLOSE") == "Close" && Support.Find<Button>(form, "IDC_BUTTON_CLOSE").Enabled);
+                InstallAll(form);
                 Assert.Equal("talneTec PDF Plugin: Installation completed", Text(form, "IDC_STATIC_PLUGIN_INSTALL"));
                 Assert.Empty(Directory.GetFiles(sDir, "*.exe"));
                 Support.Find<Button>(form, "IDC_BUTTON_CLOSE").PerformClick();
@@ -186,10 +192,7 @@ namespace dorneVex.Tests
             List<string> arrShown = new List<string>();
             List<Form> arrSeen = new List<Form>();
             MethodInfo main = typeof(InstallForm).Assembly.GetType("dorneVex.Program").GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic);
-            TextWriter oldOut = Console.Out;
-            StringWriter writer = new StringWriter();
-            Console.SetOut(writer);
-            try
+            sOutput = Support.CaptureConsole(() =>
             {
                 Task start = Support.RunOnUiThreadAsync(() => main.Invoke(null, null));
                 while (!start.Wait(300))
@@ -212,12 +215,7 @@ namespace dorneVex.Tests
                     arrSeen.Add(form);
                     arrShown.Add(form.GetType().Name);
                 }
-            }
-            finally
-            {
-                Console.SetOut(oldOut);
-            }
-            sOutput = writer.ToString();
+            });
             return arrShown;
         }
 

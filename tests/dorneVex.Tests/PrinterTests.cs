@@ -28,22 +28,6 @@ namespace dorneVex.Tests
             return Support.Run("lpstat", "-d").Split(':').Last().Trim();
         }
 
-        private static string CaptureConsole(Action action)
-        {
-            TextWriter oldOut = Console.Out;
-            StringWriter writer = new StringWriter();
-            Console.SetOut(writer);
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Console.SetOut(oldOut);
-            }
-            return writer.ToString();
-        }
-
         private static PrintForm ShowPrintForm()
         {
             PrintForm form = new PrintForm();
@@ -222,11 +206,11 @@ namespace dorneVex.Tests
             Assert.Equal(2, spooler.PrinterStatusCheck("office"));
             Assert.Equal(-1, spooler.PrinterStatusCheck("NoSuchQueue"));
 
-            Assert.Contains("is not connected", CaptureConsole(() => spooler.PrinterStatusCheck2("Label")));
-            Assert.Contains("is connected", CaptureConsole(() => spooler.PrinterStatusCheck2("OFFICE")));
-            Assert.Equal("", CaptureConsole(() => spooler.PrinterStatusCheck2("NoSuchQueue")));
+            Assert.Contains("is not connected", Support.CaptureConsole(() => spooler.PrinterStatusCheck2("Label")));
+            Assert.Contains("is connected", Support.CaptureConsole(() => spooler.PrinterStatusCheck2("OFFICE")));
+            Assert.Equal("", Support.CaptureConsole(() => spooler.PrinterStatusCheck2("NoSuchQueue")));
 
-            string sList = CaptureConsole(() => spooler.PrinterStatusCheck3("Office"));
+            string sList = Support.CaptureConsole(() => spooler.PrinterStatusCheck3("Office"));
             Assert.Contains("프린터 이름: Fax", sList);
             Assert.Contains("프린터 포트: usb://Sample/Label", sList);
             Assert.Contains("드라이버 이름: Local Raw Printer", sList);

@@ -115,6 +115,23 @@ namespace dorneVex.Tests
             }
         }
 
+        // Gives what the action writes to standard output.
+        public static string CaptureConsole(Action action)
+        {
+            TextWriter oldOut = Console.Out;
+            StringWriter writer = new StringWriter();
+            Console.SetOut(writer);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetOut(oldOut);
+            }
+            return writer.ToString();
+        }
+
         public static T Find<T>(Control parent, string sName) where T : Control
         {
             return (T)parent.Controls.Find(sName, true)[0];
