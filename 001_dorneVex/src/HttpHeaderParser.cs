@@ -21,7 +21,7 @@ namespace dorneVex
             while ((index = str.IndexOf(pattern)) >= 0)
             {
                 str2 = str.Substring(0, index);
-                if (str2.IndexOf(sName) >= 0)
+                if (str2.IndexOf(sName) == 0)
                 {
                     str3 = str2.Substring(sName.Length, str2.Length - sName.Length);
                     str3 = str3.Trim();

@@ -35,8 +35,7 @@ namespace dorneVex
                     ServerCertificateValidationCallback = ValidateServerCertificate;
 
                 ServicePointManager.SecurityProtocol
-                = SecurityProtocolType.Ssl3
-                | SecurityProtocolType.Tls
+                = SecurityProtocolType.Tls
                 | SecurityProtocolType.Tls11
                 | SecurityProtocolType.Tls12;
 
@@ -61,8 +60,7 @@ namespace dorneVex
                     ServerCertificateValidationCallback = ValidateServerCertificate;
 
                 ServicePointManager.SecurityProtocol
-                = SecurityProtocolType.Ssl3
-                | SecurityProtocolType.Tls
+                = SecurityProtocolType.Tls
                 | SecurityProtocolType.Tls11
                 | SecurityProtocolType.Tls12;
 
@@ -86,8 +84,7 @@ namespace dorneVex
                     ServerCertificateValidationCallback = ValidateServerCertificate;
 
                 ServicePointManager.SecurityProtocol
-                = SecurityProtocolType.Ssl3
-                | SecurityProtocolType.Tls
+                = SecurityProtocolType.Tls
                 | SecurityProtocolType.Tls11
                 | SecurityProtocolType.Tls12;
 
@@ -115,13 +112,12 @@ namespace dorneVex
                     ServerCertificateValidationCallback = ValidateServerCertificate;
 
                 ServicePointManager.SecurityProtocol
-                = SecurityProtocolType.Ssl3
-                | SecurityProtocolType.Tls
+                = SecurityProtocolType.Tls
                 | SecurityProtocolType.Tls11
                 | SecurityProtocolType.Tls12;
 
                 byte[] data = null;
-                string path2LocalFile = @"d:\temp.pdf";
+                string path2LocalFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
                 // path2LocalFile 경로에 파일을 저장하고 data 배열에 할당
                 using (var myWebClient = new WebClient())
                 {
@@ -131,6 +127,7 @@ namespace dorneVex
                 }
 
                 data = System.IO.File.ReadAllBytes(path2LocalFile);
+                System.IO.File.Delete(path2LocalFile);
                 if (LogMgr != null)
                 {
                     LogMgr.LOG("N", string.Format("[FileDownloadPdf1] file size = {0}", data.Length));
@@ -155,8 +152,7 @@ namespace dorneVex
                     ServerCertificateValidationCallback = ValidateServerCertificate;
 
                 ServicePointManager.SecurityProtocol
-                = SecurityProtocolType.Ssl3
-                | SecurityProtocolType.Tls
+                = SecurityProtocolType.Tls
                 | SecurityProtocolType.Tls11
                 | SecurityProtocolType.Tls12;
 
@@ -220,8 +216,10 @@ namespace dorneVex
                     {
                         LogMgr.LOG("N", "[FileDownloadPdf2] Start webClient.OpenRead(sDownloadUrl)");
                     }
-                    webClient.DownloadFile(sDownloadUrl, "d:\\temp.pdf");
-                    byte[] data = System.IO.File.ReadAllBytes("d:\\temp.pdf");
+                    string path2LocalFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+                    webClient.DownloadFile(sDownloadUrl, path2LocalFile);
+                    byte[] data = System.IO.File.ReadAllBytes(path2LocalFile);
+                    System.IO.File.Delete(path2LocalFile);
                     if (LogMgr != null)
                     {
                         LogMgr.LOG("N", string.Format("[FileDownloadPdf3] file size = {0}", data.Length));
@@ -265,8 +263,7 @@ namespace dorneVex
                     ServerCertificateValidationCallback = ValidateServerCertificate;
 
                 ServicePointManager.SecurityProtocol
-                = SecurityProtocolType.Ssl3
-                | SecurityProtocolType.Tls
+                = SecurityProtocolType.Tls
                 | SecurityProtocolType.Tls11
                 | SecurityProtocolType.Tls12;
 
@@ -274,6 +271,8 @@ namespace dorneVex
                 {
                     if (webClientAsync != null)
                     {
+                        webClientAsync.CancelAsync();
+                        webClientAsync.Dispose();
                         webClientAsync = null;
                     }
                     webClientAsync = new WebClient();
@@ -324,8 +323,7 @@ namespace dorneVex
                     ServerCertificateValidationCallback = ValidateServerCertificate;
 
                 ServicePointManager.SecurityProtocol
-                = SecurityProtocolType.Ssl3
-                | SecurityProtocolType.Tls
+                = SecurityProtocolType.Tls
                 | SecurityProtocolType.Tls11
                 | SecurityProtocolType.Tls12;
 
@@ -359,8 +357,7 @@ namespace dorneVex
                     ServerCertificateValidationCallback = ValidateServerCertificate;
 
                 ServicePointManager.SecurityProtocol
-                = SecurityProtocolType.Ssl3
-                | SecurityProtocolType.Tls
+                = SecurityProtocolType.Tls
                 | SecurityProtocolType.Tls11
                 | SecurityProtocolType.Tls12;
 
@@ -388,6 +385,7 @@ namespace dorneVex
                 {
                     var streamReader = new StreamReader(e.Response.GetResponseStream());
                     sPageContents = streamReader.ReadToEnd();
+                    streamReader.Close();
                 }
             }
             catch (Exception ex)
@@ -407,8 +405,7 @@ namespace dorneVex
                     ServerCertificateValidationCallback = ValidateServerCertificate;
 
                 ServicePointManager.SecurityProtocol
-                = SecurityProtocolType.Ssl3
-                | SecurityProtocolType.Tls
+                = SecurityProtocolType.Tls
                 | SecurityProtocolType.Tls11
                 | SecurityProtocolType.Tls12;
 
@@ -447,11 +444,14 @@ namespace dorneVex
                 {
                     var streamReader = new StreamReader(e.Response.GetResponseStream());
                     streamReader.ReadToEnd();
+                    streamReader.Close();
                 }
+                return false;
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex.ToString());
+                return false;
             }
 
             return true;
@@ -466,8 +466,7 @@ namespace dorneVex
                     ServerCertificateValidationCallback = ValidateServerCertificate;
 
                 ServicePointManager.SecurityProtocol
-                = SecurityProtocolType.Ssl3
-                | SecurityProtocolType.Tls
+                = SecurityProtocolType.Tls
                 | SecurityProtocolType.Tls11
                 | SecurityProtocolType.Tls12;
 

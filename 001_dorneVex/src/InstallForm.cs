@@ -101,16 +101,19 @@ namespace dorneVex
             // Returns null if the key exists without a DisplayVersion value, and "" if neither key
             // exists, so callers test for both.
             string sKeyName = @"SOFTWARE\WOW6432Node\Microsoft\Windows\CurrentVersion\Uninstall\talneTecPDFPlugin";
-            RegistryKey registryKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(sKeyName, RegistryKeyPermissionCheck.ReadWriteSubTree);
+            RegistryKey registryKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(sKeyName, RegistryKeyPermissionCheck.ReadSubTree);
             if (registryKey == null)
             {
                 sKeyName = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\talneTecPDFPlugin";
-                registryKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(sKeyName, RegistryKeyPermissionCheck.ReadWriteSubTree);
+                registryKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(sKeyName, RegistryKeyPermissionCheck.ReadSubTree);
             }
 
             if (registryKey != null)
             {
-                return (string)registryKey.GetValue("DisplayVersion");
+                using (registryKey)
+                {
+                    return (string)registryKey.GetValue("DisplayVersion");
+                }
             }
             else
             {
@@ -608,6 +611,7 @@ namespace dorneVex
             // Blocks this worker thread until the installer exits. Success is judged afterwards
             // from the registry and the plugin files, not from the exit code.
             installer.WaitForExit();
+            installer.Close();
 
             if (bAcrobatInstalled == false)
             {
@@ -657,7 +661,7 @@ namespace dorneVex
                 // Clears the update flag first; otherwise isInstalledPluginOnAcrobat would still
                 // report the plugin as missing after a successful update.
                 this.bPluginUpdate = false;
-                isInstalledPluginOnAcrobat(true, true);
+                isInstalledPluginOnAcrobat(true, false);
 
                 ThreadStart threadStart4 = delegate ()
                 {

@@ -155,7 +155,7 @@ namespace dorneVex
 
         // 프린터 핸들로 스풀 데이터를 읽자
         [DllImport("winspool.drv", EntryPoint = "ReadPrinter")]
-        public static extern bool ReadPrinter(int hPrinter, ref long pBuf, double cdBuf, ref long pNoBytesRead);
+        public static extern bool ReadPrinter(int hPrinter, byte[] pBuf, int cdBuf, ref int pNoBytesRead);
 
         // 프린터 포트정보를 뽑자
         [DllImport("winspool.drv", EntryPoint = "EnumPortsA", CharSet = CharSet.Ansi, SetLastError = true, ExactSpelling = true, CallingConvention = CallingConvention.StdCall)]
@@ -285,14 +285,14 @@ namespace dorneVex
                             Marshal.PtrToStructure(currentOffset, structType);
                         currentOffset += structSize;
                     }
-                    // FreeHGlobal runs only on the success path; the strings were already copied
-                    // into managed strings by PtrToStructure, so the block is no longer needed
-                    // after the loop.
+                    // The strings were already copied into managed strings by PtrToStructure,
+                    // so the block is no longer needed after the loop.
                     Marshal.FreeHGlobal(pAddr);
 
                     return printerInfo2;
                 }
                 lastWin32Error = Marshal.GetLastWin32Error();
+                Marshal.FreeHGlobal(pAddr);
             }
 
             // Reached both when the probe fails with another error and when the sized call fails;
@@ -322,16 +322,14 @@ namespace dorneVex
                 if (EnumPrinters(Flags, null, 6, pAddr, cbNeeded, ref cbNeeded, ref cReturned))
                 {
                     PRINTER_INFO_6[] printerInfo6 = new PRINTER_INFO_6[cReturned];
-                    // Offsets are computed in 32 bits here, so this walk matches pointer sizes
-                    // only in a 32-bit process.
-                    int currentOffset = pAddr.ToInt32();
+                    IntPtr currentOffset = pAddr;
                     Type structType = typeof(PRINTER_INFO_6);
                     int structSize = Marshal.SizeOf(structType);
                     for (int i = 0; i < cReturned; i++)
                     {
                         printerInfo6[i] =
                             (PRINTER_INFO_6)
-                            Marshal.PtrToStructure(new IntPtr(currentOffset), structType);
+                            Marshal.PtrToStructure(currentOffset, structType);
                         currentOffset += structSize;
                     }
                     Marshal.FreeHGlobal(pAddr);
@@ -339,6 +337,7 @@ namespace dorneVex
                     return printerInfo6;
                 }
                 lastWin32Error = Marshal.GetLastWin32Error();
+                Marshal.FreeHGlobal(pAddr);
             }
 
             throw new Win32Exception(lastWin32Error);
@@ -710,12 +709,12 @@ namespace dorneVex
              {
                  //---------------------- 프린터 스풀러 
 
-                 long pBuf = 0;
-                 double cdBuf = 1024;
-                 long pNoBytesRead = 0;
+                 byte[] pBuf = new byte[1024];
+                 int cdBuf = 1024;
+                 int pNoBytesRead = 0;
                  // The handle is closed in the finally block whatever the result, so the handle
                  // cannot be reused after this call.
-                 bResult = ReadPrinter(iPrinterHandle, ref pBuf, cdBuf, ref pNoBytesRead);
+                 bResult = ReadPrinter(iPrinterHandle, pBuf, cdBuf, ref pNoBytesRead);
                  return bResult;
              }
              catch (Exception ex)
@@ -802,6 +801,7 @@ namespace dorneVex
                     //  Initialize a pointer to the offset of the returned buffer.
                     //  This will be moved along the buffer as it is parsed, too. 
                     tmpAddr = preferredAddr;
+                    dPrintPortInfoList.Clear();
 
                     //  Parse the returned PORT_INFO_2 structures.
                     PORT_INFO_2[] pi2 = new PORT_INFO_2[nEntries];

@@ -48,11 +48,11 @@ namespace dorneVex
                 string keyName = @"SOFTWARE\WOW6432Node\Microsoft\Windows\CurrentVersion\Uninstall\dorneVex";
                 // The WOW6432Node path is tried first, then the native path; if neither opens,
                 // sCurrentLanguage keeps the value it already had.
-                RegistryKey setupKey = Registry.LocalMachine.OpenSubKey(keyName, RegistryKeyPermissionCheck.ReadWriteSubTree);
+                RegistryKey setupKey = Registry.LocalMachine.OpenSubKey(keyName, RegistryKeyPermissionCheck.ReadSubTree);
                 if(setupKey == null)
                 {
                     keyName = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\dorneVex";
-                    setupKey = Registry.LocalMachine.OpenSubKey(keyName, RegistryKeyPermissionCheck.ReadWriteSubTree);
+                    setupKey = Registry.LocalMachine.OpenSubKey(keyName, RegistryKeyPermissionCheck.ReadSubTree);
                     
                 }
                 if (setupKey != null)
@@ -66,6 +66,7 @@ namespace dorneVex
                     {
                         sCurrentLanguage = sDefaultLanguage;
                     }
+                    setupKey.Close();
                 }
             }
             catch (Exception)

@@ -306,7 +306,7 @@ int GetPrinter(int hPrinter, int Level, void *pPrinter, int cbBuf, int *pcbNeede
 }
 
 /* A CUPS queue has no back channel: nothing is read. */
-int ReadPrinter(int hPrinter, int64_t *pBuf, double cbBuf, int64_t *pNoBytesRead)
+int ReadPrinter(int hPrinter, void *pBuf, uint32_t cbBuf, uint32_t *pNoBytesRead)
 {
     if (handleName(hPrinter) == NULL)
         return 0;

@@ -30,8 +30,9 @@ namespace dorneVex.Tests
         [Fact]
         public void HeaderParser_FindsAValueOnACompleteLine()
         {
-            HttpHeaderParser parser = new HttpHeaderParser("HTTP/1.1 200 OK\r\nContent-Length: 42\r\nServer: test\r\nTail: no line end");
+            HttpHeaderParser parser = new HttpHeaderParser("HTTP/1.1 200 OK\r\nX-Original-Content-Length: 7\r\nContent-Length: 42\r\nServer: test\r\nTail: no line end");
 
+            // A name inside an earlier header's name doesn't match.
             Assert.Equal("42", parser.GetHeaderValue("Content-Length:"));
             Assert.Equal("test", parser.GetHeaderValue("Server:"));
             Assert.Null(parser.GetHeaderValue("Missing:"));
@@ -45,6 +46,7 @@ namespace dorneVex.Tests
             string sFile = Path.Combine(Support.NewTempDir(), "doc.pdf");
             Assert.True(HttpHelper.FileDownload(server.sUrl + "doc.pdf", sFile));
             Assert.Equal(arrPdf, File.ReadAllBytes(sFile));
+            Assert.False(ServicePointManager.SecurityProtocol.HasFlag(SecurityProtocolType.Ssl3));
             Assert.False(HttpHelper.FileDownload(server.sUrl + "missing.pdf", sFile + ".2"));
 
             Assert.Equal(arrPdf, HttpHelper.FileDownload(server.sUrl + "doc.pdf"));
@@ -62,6 +64,7 @@ namespace dorneVex.Tests
             string sCopy = sFile + ".copy";
             Assert.True(HttpHelper.UrlGetResponseToFile(server.sUrl + "doc.pdf", sCopy));
             Assert.Equal(arrPdf, File.ReadAllBytes(sCopy));
+            Assert.False(HttpHelper.UrlGetResponseToFile(server.sUrl + "missing.pdf", sCopy + ".2"));
 
             Assert.True(HttpHelper.HttpsSendCommand(server.sUrl + "page.html"));
             Assert.False(HttpHelper.HttpsSendCommand(server.sUrl + "missing.html"));
@@ -96,21 +99,9 @@ namespace dorneVex.Tests
             Assert.Equal(arrPdf, await HttpHelper.FileDownloadPdf5(server.sUrl + "doc.pdf"));
             await Assert.ThrowsAsync<HttpRequestException>(() => HttpHelper.FileDownloadPdf5(server.sUrl + "missing.pdf"));
 
-            // FileDownloadPdf1 and FileDownloadPdf3 keep their copy at "d:\temp.pdf", which is
-            // "d:/temp.pdf" below the current folder here.
-            string sOldDir = Environment.CurrentDirectory;
-            Directory.CreateDirectory(Path.Combine(sDir, "d:"));
-            Environment.CurrentDirectory = sDir;
-            try
-            {
-                Assert.Equal(arrPdf, HttpHelper.FileDownloadPdf1(server.sUrl + "doc.pdf", logMgr));
-                Assert.Equal(arrPdf, HttpHelper.FileDownloadPdf3(server.sUrl + "doc.pdf", logMgr));
-                AssertAgentHeaderSent();
-            }
-            finally
-            {
-                Environment.CurrentDirectory = sOldDir;
-            }
+            Assert.Equal(arrPdf, HttpHelper.FileDownloadPdf1(server.sUrl + "doc.pdf", logMgr));
+            Assert.Equal(arrPdf, HttpHelper.FileDownloadPdf3(server.sUrl + "doc.pdf", logMgr));
+            AssertAgentHeaderSent();
             sLog = File.ReadAllText(Path.Combine(sDir, "download.log"));
             Assert.Contains("[FileDownloadPdf1] file size = 100009", sLog);
             Assert.Contains("[FileDownloadPdf3] file size = 100009", sLog);
