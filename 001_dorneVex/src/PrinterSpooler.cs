@@ -710,7 +710,7 @@ namespace dorneVex
                  //---------------------- 프린터 스풀러 
 
                  byte[] pBuf = new byte[1024];
-                 int cdBuf = 1024;
+                 int cdBuf = pBuf.Length;
                  int pNoBytesRead = 0;
                  // The handle is closed in the finally block whatever the result, so the handle
                  // cannot be reused after this call.
