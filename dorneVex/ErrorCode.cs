@@ -10,6 +10,6 @@ namespace dorneVex
         public readonly string NOT_INSTALL_ACROBAT = "1001";
         public readonly string NOT_INSTALL_PLUGIN = "1002";
         public readonly string SET_PDF_DEFAULT_ERR = "2001";
-        public readonly string ALREDY_SET_PDF_DEFAULT = "2002";
+        public readonly string ALREADY_SET_PDF_DEFAULT = "2002";
     }
 }

@@ -314,7 +314,7 @@ namespace dorneVex
             }
         }
 
-        public static byte[] FileDownloaHtml(string sDownloadUrl)
+        public static byte[] FileDownloadHtml(string sDownloadUrl)
         {
             try
             {

@@ -66,7 +66,7 @@ namespace dorneVex
         string sCurrentExtName = "";
 
         // 설치 파일 크기 (예상값)
-        int nAcorbatFileSize = 1203200;
+        int nAcrobatFileSize = 1203200;
         int nPluginFileSize = 2224128;
         public string sErrorCode = "";
         private ErrorCode errcode = new ErrorCode();
@@ -251,8 +251,8 @@ namespace dorneVex
                                     IDC_STATIC_PLUGIN_FILESIZE.Text = StrResource.InstallFormInstalledCompleted;
                                 }));
                             };
-                            Thread threadStart1 = new Thread(threadStart);
-                            threadStart1.Start();
+                            Thread thread = new Thread(threadStart);
+                            thread.Start();
                         }
                     }
 
@@ -343,9 +343,9 @@ namespace dorneVex
         // 다운로드 및 설치정보 표시형식
         string GetDownloadSizeFormat(int nDownloaded, int nTotal)
         {
-            // WM_USER is 0x400 = 1024, so this turns bytes into Kb with integer division. Example:
-            // 1203200 and 2224128 bytes show as 1,175 Kb and 2,172 Kb.
-            return string.Format("{0:0,0} Kb / {1:0,0} Kb", nDownloaded / WM_USER, nTotal / WM_USER);
+            // Bytes to Kb with integer division. Example: 1203200 and 2224128 bytes show as 1,175 Kb
+            // and 2,172 Kb.
+            return string.Format("{0:0,0} Kb / {1:0,0} Kb", nDownloaded / 1024, nTotal / 1024);
         }
 
         // 어도비 경로 찾기
@@ -387,11 +387,11 @@ namespace dorneVex
             // Reads the default value of HKCR\Software\Adobe\Acrobat\Exe. The returned path keeps
             // its quotes. The method returns null when the key is missing, the value is empty, or
             // the file does not exist.
-            Object ReaderKey1 = Microsoft.Win32.Registry.GetValue(@"HKEY_CLASSES_ROOT\Software\Adobe\Acrobat\Exe", string.Empty, string.Empty);
+            Object oReaderPath = Microsoft.Win32.Registry.GetValue(@"HKEY_CLASSES_ROOT\Software\Adobe\Acrobat\Exe", string.Empty, string.Empty);
 
-            if (ReaderKey1 != null)
+            if (oReaderPath != null)
             {
-                string sReaderPath = ReaderKey1.ToString();
+                string sReaderPath = oReaderPath.ToString();
 
                 if (sReaderPath.Length > 0)
                 {
@@ -462,7 +462,7 @@ namespace dorneVex
                 IDC_PICTURE_ACROBATAPP.Update();
                 // InstallStart polls sErrorCode for these codes to know that the association check
                 // has finished.
-                sErrorCode = errcode.ALREDY_SET_PDF_DEFAULT;
+                sErrorCode = errcode.ALREADY_SET_PDF_DEFAULT;
             }
             else
             {
@@ -580,7 +580,7 @@ namespace dorneVex
                     IDC_PICTURE_ACROBATAPP.Visible = true;
                     IDC_PICTURE_ACROBATAPP.Update();
                 }
-                sErrorCode = errcode.ALREDY_SET_PDF_DEFAULT;
+                sErrorCode = errcode.ALREADY_SET_PDF_DEFAULT;
             }
         }
 
@@ -631,8 +631,8 @@ namespace dorneVex
                             IDC_BUTTON_CLOSE.Enabled = true;
                         }));
                     };
-                    Thread threadStart1 = new Thread(threadStart);
-                    threadStart1.Start();
+                    Thread thread = new Thread(threadStart);
+                    thread.Start();
                     sErrorCode = errcode.NOT_INSTALL_ACROBAT;
                     return;
                 }
@@ -641,7 +641,7 @@ namespace dorneVex
                     DeleteFile(sInstallFileName);
                 }
 
-                ThreadStart threadStart2 = delegate ()
+                ThreadStart completedStart = delegate ()
                 {
                     Invoke(new Action(() =>
                     {
@@ -649,8 +649,8 @@ namespace dorneVex
                         IDC_STATIC_ACROBAT_INSTALL.Update();
                     }));
                 };
-                Thread threadStart3 = new Thread(threadStart2);
-                threadStart3.Start();
+                Thread completedThread = new Thread(completedStart);
+                completedThread.Start();
 
                 // Setting this ends the first wait loop in InstallStart and lets it go on to the
                 // file association and the plugin.
@@ -663,7 +663,7 @@ namespace dorneVex
                 this.bPluginUpdate = false;
                 isInstalledPluginOnAcrobat(true, false);
 
-                ThreadStart threadStart4 = delegate ()
+                ThreadStart threadStart = delegate ()
                 {
                     Invoke(new Action(() =>
                     {
@@ -697,8 +697,8 @@ namespace dorneVex
                         }
                     }));
                 };
-                Thread threadStart5 = new Thread(threadStart4);
-                threadStart5.Start();
+                Thread thread = new Thread(threadStart);
+                thread.Start();
             }
         }
 
@@ -731,8 +731,8 @@ namespace dorneVex
                         CheckDefaultPdfToAcrobatWithDisplay();
                     }));
                 };
-                Thread threadStart1 = new Thread(threadStart);
-                threadStart1.Start();
+                Thread thread = new Thread(threadStart);
+                thread.Start();
 
                 /////////////////
                 // Plugin 설치확인
@@ -767,7 +767,7 @@ namespace dorneVex
             {
                 bAcrobatInstalled = false;
                 IDC_STATIC_ACROBAT_INSTALL.Text = string.Format("{0}: ", sAcrobatDisplayName) + StrResource.InstallFormAppNotInstalled;
-                IDC_STATIC_ACROBAT_FILESIZE.Text = GetDownloadSizeFormat(0, nAcorbatFileSize);
+                IDC_STATIC_ACROBAT_FILESIZE.Text = GetDownloadSizeFormat(0, nAcrobatFileSize);
 
                 bPluginInstalled = false;
 
@@ -826,8 +826,8 @@ namespace dorneVex
                 {
                 }));
             };
-            Thread threadStart1 = new Thread(threadStart);
-            threadStart1.Start();
+            Thread thread = new Thread(threadStart);
+            thread.Start();
         }
 
         // 닫기
@@ -870,8 +870,8 @@ namespace dorneVex
                         this.IDC_STATIC_ACROBAT_INSTALL.Update();
                     }));
                 };
-                Thread threadStart1 = new Thread(threadStart);
-                threadStart1.Start();
+                Thread thread = new Thread(threadStart);
+                thread.Start();
 
                 // Waits in 100 ms steps until the reader install either fails
                 // (NOT_INSTALL_ACROBAT) or succeeds (bAcrobatInstalled).
@@ -890,8 +890,8 @@ namespace dorneVex
                         SetDefaultPdfToAcrobatWithDisplay();
                     }));
                 };
-                Thread threadStart1 = new Thread(threadStart);
-                threadStart1.Start();
+                Thread thread = new Thread(threadStart);
+                thread.Start();
 
                 // Waits until the association either fails (SET_PDF_DEFAULT_ERR) or points to the
                 // reader.
@@ -918,8 +918,8 @@ namespace dorneVex
                         this.IDC_STATIC_PLUGIN_INSTALL.Update();
                     }));
                 };
-                Thread threadStart1 = new Thread(threadStart);
-                threadStart1.Start();
+                Thread thread = new Thread(threadStart);
+                thread.Start();
             }
             else
             {
@@ -1165,8 +1165,8 @@ namespace dorneVex
 
                         }));
                     };
-                    Thread threadStart1 = new Thread(threadStart);
-                    threadStart1.Start();
+                    Thread thread = new Thread(threadStart);
+                    thread.Start();
                 }
                 else
                 {

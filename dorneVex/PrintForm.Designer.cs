@@ -273,8 +273,8 @@ namespace dorneVex
             this.Controls.Add(this.IDC_COMBOBOX_LIST);
             this.Controls.Add(this.groupBox1);
             this.Name = "PrintForm";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Form1_FormClosing);
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.PrintForm_FormClosing);
+            this.Load += new System.EventHandler(this.PrintForm_Load);
             this.groupBox1.ResumeLayout(false);
             this.groupBox1.PerformLayout();
             this.groupBox2.ResumeLayout(false);

@@ -43,7 +43,7 @@ namespace dorneVex
             InitializeComponent();
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void PrintForm_Load(object sender, EventArgs e)
         {
             m_bConfirmClose = false;
 
@@ -291,7 +291,7 @@ namespace dorneVex
             }
         }
 
-        private void Form1_FormClosing(object sender, FormClosingEventArgs e)
+        private void PrintForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             if (!m_bConfirmClose)
             {

@@ -12,7 +12,7 @@ namespace dorneVex
 {
     class PrinterSpooler
     {
-        #region Enummeration
+        #region Enumeration
 
         [Flags]
         private enum PortType : int
@@ -652,19 +652,19 @@ namespace dorneVex
 
         public bool GetDefault(ref string sPrinterName)
         {
-            bool f = false;
-            // dq passes the capacity in and receives the length needed or written; for names
+            bool bFound = false;
+            // nSize passes the capacity in and receives the length needed or written; for names
             // longer than 512 the call returns false and the method returns false.
-            StringBuilder dp = new StringBuilder(512);//buffer size is 512
-            int dq = dp.Capacity;
-            if (GetDefaultPrinter(dp, ref dq))
+            StringBuilder sbPrinterName = new StringBuilder(512);//buffer size is 512
+            int nSize = sbPrinterName.Capacity;
+            if (GetDefaultPrinter(sbPrinterName, ref nSize))
             {
-                sPrinterName = dp.ToString();
-                Console.WriteLine(string.Format("Printer: {0}, name length {1}", dp.ToString().Trim(), dq));
-                f = true;
+                sPrinterName = sbPrinterName.ToString();
+                Console.WriteLine(string.Format("Printer: {0}, name length {1}", sbPrinterName.ToString().Trim(), nSize));
+                bFound = true;
             }
 
-            return f;
+            return bFound;
         }
 
         public bool SetDefault(string sPrinterName)

@@ -124,21 +124,21 @@ namespace dorneVexLauncher
         /// Returns the length of the chosen value, so an empty value and a missing key both give
         /// zero; the list readers rely on this to stop.
         /// </summary>
-        public static int IniReadValue(String sSection, String sKey, String sDef, ref String sCurrentVersion)
+        public static int IniReadValue(String sSection, String sKey, String sDef, ref String sValue)
         {
 			var value = IniMgr().Get(sSection, sKey);
 
 			if (value != null)
 			{
-				sCurrentVersion = value;
+				sValue = value;
 
 			}
 			else
 			{
-				sCurrentVersion = sDef;
+				sValue = sDef;
 			}
 
-			return sCurrentVersion.Length;
+			return sValue.Length;
 		}
 
 
@@ -155,26 +155,26 @@ namespace dorneVexLauncher
 
                 // Trim runs before the null check, so a missing FileCount throws and is caught,
                 // returning false.
-                var fileCount = IniMgr().Get(SEC_FILE_HASH, KEY_FILE_HASH_COUNT).Trim();
+                var sFileCount = IniMgr().Get(SEC_FILE_HASH, KEY_FILE_HASH_COUNT).Trim();
 
-                if (fileCount != null)
+                if (sFileCount != null)
                 {
-                    int nHashLen = Int32.Parse(fileCount);
+                    int nFileCount = Int32.Parse(sFileCount);
 
-                    for (int i = 0; i < nHashLen; i++)
+                    for (int i = 0; i < nFileCount; i++)
                     {
                         // Entry keys are zero-padded from zero, so index 3 reads "File03"; each
                         // value is "name,hash".
-                        String[] arr2 = IniMgr().Get(SEC_FILE_HASH, string.Format("{0}{1:D02}", KEY_FILE_ENC_HASH, i)).Split(',');
+                        String[] saEntry = IniMgr().Get(SEC_FILE_HASH, string.Format("{0}{1:D02}", KEY_FILE_ENC_HASH, i)).Split(',');
 
-                        if (arr2.Length >= 2)
+                        if (saEntry.Length >= 2)
                         {
                             // Stored names use '|' for path separators, so "bin|a.dll" matches
                             // "bin\a.dll".
-                            String sFileName = arr2[0].Replace("|", "\\");
+                            String sFileName = saEntry[0].Replace("|", "\\");
                             if (sServerFileName == sFileName)
                             {
-                                sEncFileHash = arr2[1];
+                                sEncFileHash = saEntry[1];
 
                                 break;
                             }

@@ -13,17 +13,17 @@ namespace dorneVexLauncher
 		/// <summary>
 		/// Always returns 0; strPlain is null when the helper returns a null pointer.
 		/// </summary>
-		public static int AESDecryptString(out string strPlain, string strChiper, bool bWithDummy = false, bool bWithTime = false, int nVersion = 2)
+		public static int AESDecryptString(out string strPlain, string strCipher, bool bWithDummy = false, bool bWithTime = false, int nVersion = 2)
 		{
 			IntPtr pDecMsg = IntPtr.Zero;
 
 			if (Environment.Is64BitProcess)
 			{
-				pDecMsg = EncryptionDllMgr.getDecryptString(Encoding.UTF8.GetBytes(strChiper), bWithDummy, bWithTime, nVersion);
+				pDecMsg = EncryptionDllMgr.getDecryptString(Encoding.UTF8.GetBytes(strCipher), bWithDummy, bWithTime, nVersion);
 			}
 			else
 			{
-				pDecMsg = EncryptionDllMgr32.getDecryptString(Encoding.UTF8.GetBytes(strChiper), bWithDummy, bWithTime, nVersion);
+				pDecMsg = EncryptionDllMgr32.getDecryptString(Encoding.UTF8.GetBytes(strCipher), bWithDummy, bWithTime, nVersion);
 			}
 
 			// IntPtr에서 문자열을 읽기 위해 Marshal.PtrToStringAnsi 사용
@@ -50,15 +50,15 @@ namespace dorneVexLauncher
 		{
 			IntPtr pDecHeader = IntPtr.Zero;
 
-			byte[] bVersion = Encoding.UTF8.GetBytes(System.Windows.Forms.Application.ProductVersion);
+			byte[] szVersion = Encoding.UTF8.GetBytes(System.Windows.Forms.Application.ProductVersion);
 
 			if (Environment.Is64BitProcess)
 			{
-				pDecHeader = EncryptionDllMgr.getHttpHeader(bVersion, bRenew);
+				pDecHeader = EncryptionDllMgr.getHttpHeader(szVersion, bRenew);
 			}
 			else
 			{
-				pDecHeader = EncryptionDllMgr32.getHttpHeader(bVersion, bRenew);
+				pDecHeader = EncryptionDllMgr32.getHttpHeader(szVersion, bRenew);
 			}
 
 			// IntPtr에서 문자열을 읽기 위해 Marshal.PtrToStringAnsi 사용
@@ -108,21 +108,21 @@ namespace dorneVexLauncher
 			{
 				pDecIni = EncryptionDllMgr.GetDecIniFile(strFile);
 
-				var strHdr = Marshal.PtrToStringAnsi(pDecIni);
+				var strIni = Marshal.PtrToStringAnsi(pDecIni);
 
 				EncryptionDllMgr.freeMem(pDecIni);
 
-				return strHdr;
+				return strIni;
 			}
 			else
 			{
 				pDecIni = EncryptionDllMgr32.GetDecIniFile(strFile);
 
-				var strHdr = Marshal.PtrToStringAnsi(pDecIni);
+				var strIni = Marshal.PtrToStringAnsi(pDecIni);
 
 				EncryptionDllMgr32.freeMem(pDecIni);
 
-				return strHdr;
+				return strIni;
 
 
 			}

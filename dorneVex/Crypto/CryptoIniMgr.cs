@@ -111,22 +111,22 @@ namespace dorneVex.Crypto
         }
 
         /// <summary>
-        /// Writes the value, or sDef, to sCurrentVersion and returns its length; an absent key with
+        /// Writes the value, or sDef, to sValue and returns its length; an absent key with
         /// an empty default and a key with an empty value both return 0, which the list readers
         /// treat as end of list.
         /// </summary>
-        public static int IniReadValue(string sSection, string sKey, string sDef, ref string sCurrentVersion)
+        public static int IniReadValue(string sSection, string sKey, string sDef, ref string sValue)
         {
-            string v2 = IniMgr().Get(sSection, sKey);
-            if (v2 != null)
+            string sSetting = IniMgr().Get(sSection, sKey);
+            if (sSetting != null)
             {
-                sCurrentVersion = v2;
+                sValue = sSetting;
             }
             else
             {
-                sCurrentVersion = sDef;
+                sValue = sDef;
             }
-            return (int)sCurrentVersion.Length;
+            return sValue.Length;
         }
 
 
@@ -148,16 +148,16 @@ namespace dorneVex.Crypto
                     {
                         // Entries are numbered from 0 with two digits, so i = 7 reads "File07".
                         // Each value is "name,hash"; fields after the second are ignored.
-                        string[] strfiles = IniMgr().Get(SEC_FILE_HASH, string.Format("{0}{1:D02}", KEY_FILE_ENC_HASH, i)).Split(',');
-                        if (strfiles.Length >= 2)
+                        string[] saEntry = IniMgr().Get(SEC_FILE_HASH, string.Format("{0}{1:D02}", KEY_FILE_ENC_HASH, i)).Split(',');
+                        if (saEntry.Length >= 2)
                         {
                             // Stored names use '|' as the path separator, so "bin|a.dll" matches
                             // "bin\a.dll"; the comparison is case-sensitive.
-                            string strFileName = strfiles[0].Replace("|", "\\");
+                            string strFileName = saEntry[0].Replace("|", "\\");
                             
                             if (sServerFileName == strFileName)
                             {
-                                encHash = strfiles[1];
+                                encHash = saEntry[1];
                                 break;
                             }
 

@@ -187,17 +187,17 @@ namespace dorneVex.Crypto
         /// Always returns 0; the result is in strPlain, which is null if the native side returns a
         /// null pointer.
         /// </summary>
-        public static int    AESDecryptString(out string  strPlain ,string strChiper , bool bWithDummy = false , bool bWithTime = false  , int  nVersion = 2  )
+        public static int    AESDecryptString(out string  strPlain ,string strCipher , bool bWithDummy = false , bool bWithTime = false  , int  nVersion = 2  )
         {
             IntPtr p = IntPtr.Zero;
             if (System.Environment.Is64BitProcess)
             {
                 // The cipher text is passed as UTF-8 bytes.
-                p = EncryptionDllMgr.getDecryptString(Encoding.UTF8.GetBytes(strChiper), bWithDummy, bWithTime, nVersion);
+                p = EncryptionDllMgr.getDecryptString(Encoding.UTF8.GetBytes(strCipher), bWithDummy, bWithTime, nVersion);
             }
             else
             {
-                p = EncryptionDllMgr32.getDecryptString(Encoding.UTF8.GetBytes(strChiper), bWithDummy, bWithTime, nVersion);
+                p = EncryptionDllMgr32.getDecryptString(Encoding.UTF8.GetBytes(strCipher), bWithDummy, bWithTime, nVersion);
             }
             // The text is copied into a managed string before the native buffer is freed;
             // reversing the order would read freed memory.

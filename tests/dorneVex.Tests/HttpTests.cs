@@ -52,10 +52,10 @@ namespace dorneVex.Tests
             Assert.Equal(arrPdf, HttpHelper.FileDownload(server.sUrl + "doc.pdf"));
             Assert.Null(HttpHelper.FileDownload(server.sUrl + "missing.pdf"));
 
-            Assert.Equal(server.dFiles["page.html"], HttpHelper.FileDownloaHtml(server.sUrl + "page.html"));
+            Assert.Equal(server.dFiles["page.html"], HttpHelper.FileDownloadHtml(server.sUrl + "page.html"));
             Assert.Equal("text/html", server.arrRequests.Last()["Accept"]);
             Assert.StartsWith("TalnetecPrintWebv", server.arrRequests.Last()["User-Agent"]);
-            Assert.Null(HttpHelper.FileDownloaHtml(server.sUrl + "missing.html"));
+            Assert.Null(HttpHelper.FileDownloadHtml(server.sUrl + "missing.html"));
 
             Assert.Equal("<html>안녕</html>", HttpHelper.UrlGetResponse(server.sUrl + "page.html"));
             // A missing page gives the error page's text.
