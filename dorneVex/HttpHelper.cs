@@ -422,7 +422,6 @@ namespace dorneVex
                     //상태결과 출력
                     Console.WriteLine(response.StatusCode);
 
-                    int intCount = 0;
                     int intBytes;
                     byte[] byteBuffer = new byte[8192];
                     using (Stream stmResponseStream = response.GetResponseStream())
@@ -431,7 +430,7 @@ namespace dorneVex
                     {
                         do
                         {
-                            intBytes = stmResponseStream.Read(byteBuffer, intCount,
+                            intBytes = stmResponseStream.Read(byteBuffer, 0,
                             byteBuffer.Length);
                             stmFileStream.Write(byteBuffer, 0, intBytes);
                         } while (intBytes > 0);
@@ -476,8 +475,7 @@ namespace dorneVex
                 wr.AllowAutoRedirect = true;
                 wr.ContentType = "text/html";
                 wr.ProtocolVersion = HttpVersion.Version10;
-                HttpRequestCachePolicy noCachePolicy = new HttpRequestCachePolicy(HttpRequestCacheLevel.NoCacheNoStore);
-                wr.CachePolicy = noCachePolicy;
+                wr.CachePolicy = new HttpRequestCachePolicy(HttpRequestCacheLevel.NoCacheNoStore);
                 wr.UserAgent = HTTPS_USER_AGENT + Application.ProductVersion;
                 wr.Credentials = CredentialCache.DefaultCredentials;
 

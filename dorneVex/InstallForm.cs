@@ -205,7 +205,7 @@ namespace dorneVex
                 // the reader's plug_ins folder.
                 for (int i = 0; i < saPluginFileList.Length; i++)
                 {
-                    if (!File.Exists(string.Format("{0}\\plug_ins\\{1}", sSearchPath, saPluginFileList[i].ToString())))
+                    if (!File.Exists(string.Format("{0}\\plug_ins\\{1}", sSearchPath, saPluginFileList[i])))
                     {
                         bInstallPlugin = false;
                         break;
@@ -242,7 +242,7 @@ namespace dorneVex
                             {
                                 Invoke(new Action(() =>
                                 {
-                                    IDC_PROGRESSBAR_PLUGIN_INSTALL.Value = int.Parse(Math.Truncate(100.0f).ToString());
+                                    IDC_PROGRESSBAR_PLUGIN_INSTALL.Value = 100;
                                     IDC_PROGRESSBAR_PLUGIN_INSTALL.Refresh();
                                     IDC_STATIC_PLUGIN_INSTALL.Text = string.Format("{0}: ", sPluginDisplayName) + StrResource.InstallFormAppAlreadyInstalled;
                                     IDC_STATIC_PLUGIN_INSTALL.Update();
@@ -369,7 +369,7 @@ namespace dorneVex
                         // "...\plug_ins\x" is not.
                         sTemp = sDir.Substring(0, (nIndex + 8));
                         if (sDir.Equals(sTemp))
-                            arrListAcrobatPath.Add(sDir.ToString());
+                            arrListAcrobatPath.Add(sDir);
                     }
 
                     SearchAcrobatPath(sDir);
@@ -679,7 +679,7 @@ namespace dorneVex
                         {
                             IDC_STATIC_PLUGIN_INSTALL.Text = string.Format("{0}: ", sPluginDisplayName) + StrResource.InstallFormCompletedInstall;
                             IDC_STATIC_PLUGIN_INSTALL.Update();
-                            IDC_PROGRESSBAR_PLUGIN_INSTALL.Value = int.Parse(Math.Truncate(100.0f).ToString());
+                            IDC_PROGRESSBAR_PLUGIN_INSTALL.Value = 100;
                             IDC_PROGRESSBAR_PLUGIN_INSTALL.Refresh();
                             IDC_STATIC_PLUGIN_FILESIZE.Text = GetDownloadSizeFormat(nPluginFileSize, nPluginFileSize);
 
@@ -718,7 +718,7 @@ namespace dorneVex
             if (sInstallAcrobatFile != null)
             {
                 // 아크로뱃 설치 준비완료
-                IDC_PROGRESSBAR_ACROBAT_INSTALL.Value = int.Parse(Math.Truncate(100.0f).ToString());
+                IDC_PROGRESSBAR_ACROBAT_INSTALL.Value = 100;
                 IDC_PROGRESSBAR_ACROBAT_INSTALL.Refresh();
                 IDC_STATIC_ACROBAT_FILENAME.Text = "";
                 IDC_STATIC_ACROBAT_FILESIZE.Text = StrResource.InstallFormInstalledCompleted;
@@ -1049,22 +1049,22 @@ namespace dorneVex
         // 파일 다운로드 변경시
         private void WebClientEventProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
-            double current = double.Parse(e.BytesReceived.ToString());
-            double total = double.Parse(e.TotalBytesToReceive.ToString());
+            double current = e.BytesReceived;
+            double total = e.TotalBytesToReceive;
             // Example: 602112 of 1203200 bytes is 50.04%, truncated to 50, and shown as "588 Kb /
             // 1,175 Kb".
             double percentage = current / total * 100;
 
             if (this.bAcrobatInstalled == false)
             {
-                this.IDC_PROGRESSBAR_ACROBAT_INSTALL.Value = int.Parse(Math.Truncate(percentage).ToString());
+                this.IDC_PROGRESSBAR_ACROBAT_INSTALL.Value = (int)percentage;
                 this.IDC_PROGRESSBAR_ACROBAT_INSTALL.Refresh();
                 this.IDC_STATIC_ACROBAT_FILESIZE.Text = GetDownloadSizeFormat((int)current, (int)total);
                 this.IDC_STATIC_ACROBAT_FILESIZE.Update();
             }
             else
             {
-                this.IDC_PROGRESSBAR_PLUGIN_INSTALL.Value = int.Parse(Math.Truncate(percentage).ToString());
+                this.IDC_PROGRESSBAR_PLUGIN_INSTALL.Value = (int)percentage;
                 this.IDC_PROGRESSBAR_PLUGIN_INSTALL.Refresh();
                 this.IDC_STATIC_PLUGIN_FILESIZE.Text = GetDownloadSizeFormat((int)current, (int)total);
                 this.IDC_STATIC_PLUGIN_FILESIZE.Update();

@@ -269,7 +269,7 @@ namespace dorneVex
             {
                 if (arrPrinterInfo[m_iSelItem].pLocation != null)
                 {
-                    IDC_TEXT_LOCATION.Text = arrPrinterInfo[m_iSelItem].pLocation.ToString();
+                    IDC_TEXT_LOCATION.Text = arrPrinterInfo[m_iSelItem].pLocation;
                 }
                 else
                 {
@@ -278,12 +278,12 @@ namespace dorneVex
             }
             else
             {
-                IDC_TEXT_LOCATION.Text = arrPrinterInfo[m_iSelItem].pServerName.ToString();
+                IDC_TEXT_LOCATION.Text = arrPrinterInfo[m_iSelItem].pServerName;
             }
 
             if (arrPrinterInfo[m_iSelItem].pComment != null)
             {
-                IDC_TEXT_COMMENT.Text = arrPrinterInfo[m_iSelItem].pComment.ToString();
+                IDC_TEXT_COMMENT.Text = arrPrinterInfo[m_iSelItem].pComment;
             }
             else
             {

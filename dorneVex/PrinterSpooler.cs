@@ -379,7 +379,7 @@ namespace dorneVex
             try
             {
                 //  Allocate a buffer of the correct size.
-                preferredAddr = Marshal.AllocHGlobal(Convert.ToInt32(cbBuffer + 1));
+                preferredAddr = Marshal.AllocHGlobal(cbBuffer + 1);
 
                 // Call the EnumPorts function.
                 if (EnumPorts("", 2, preferredAddr, cbBuffer, ref cbBuffer, ref nEntries) != 0)
@@ -470,7 +470,6 @@ namespace dorneVex
                         }
                     }
 
-                    printerInfo2 = new PRINTER_INFO_2();
                     printerInfo2 = printerInfo;
                     // When no port name matches, strDescription still holds the last port's
                     // description, so the bFindPort guard is what keeps that stale value out of
@@ -758,7 +757,6 @@ namespace dorneVex
                                ref cByteNeeded);
 
                     PRINTER_INFO_6 pi6;
-                    pi6 = new PRINTER_INFO_6();
                     pi6 = (PRINTER_INFO_6)
                         Marshal.PtrToStructure(pAddr, typeof(PRINTER_INFO_6));
 
@@ -793,7 +791,7 @@ namespace dorneVex
             {
 
                 //  Allocate a buffer of the correct size.
-                preferredAddr = Marshal.AllocHGlobal(Convert.ToInt32(cbBuffer + 1));
+                preferredAddr = Marshal.AllocHGlobal(cbBuffer + 1);
 
                 // Call the EnumPorts function.
                 if (EnumPorts("", 2, preferredAddr, cbBuffer, ref cbBuffer, ref nEntries) != 0)
