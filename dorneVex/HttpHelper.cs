@@ -214,7 +214,7 @@ namespace dorneVex
                     webClient.Headers.Add(HTTPS_AGENT_CHECK_HEADER, EncryptionHelper.getHttpHeaderString(false));
                     if (LogMgr != null)
                     {
-                        LogMgr.LOG("N", "[FileDownloadPdf2] Start webClient.OpenRead(sDownloadUrl)");
+                        LogMgr.LOG("N", "[FileDownloadPdf3] Start webClient.OpenRead(sDownloadUrl)");
                     }
                     string path2LocalFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
                     webClient.DownloadFile(sDownloadUrl, path2LocalFile);
@@ -233,7 +233,7 @@ namespace dorneVex
             {
                 if (LogMgr != null)
                 {
-                    LogMgr.LOG("N", "[FileDownloadPdf2] Exception " + ex.ToString());
+                    LogMgr.LOG("N", "[FileDownloadPdf3] Exception " + ex.ToString());
                 }
                 Console.WriteLine(ex.ToString());
             }
