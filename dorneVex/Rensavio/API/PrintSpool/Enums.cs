@@ -1,9 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using System.Drawing.Imaging;
-using iTextSharp.text;
-using iTextSharp.text.pdf;
-using PdfiumViewer;
 
 namespace Rensavio.API.PrintSpool
 {
