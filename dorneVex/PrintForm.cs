@@ -235,11 +235,7 @@ namespace dorneVex
             bool bPhyPrinter;
             bool bPrinterStatus;
 
-            string typeStr;
-
             m_iSelItem = IDC_COMBOBOX_LIST.SelectedIndex;
-
-            typeStr = IDC_COMBOBOX_LIST.GetItemText(m_iSelItem);
 
             bPhyPrinter = false;
             bPrinterStatus = false;
